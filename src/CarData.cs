@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Saved ownership for one skin, matched to CarCfg by id.
+/// </summary>
+[Serializable]
+public class CarData
+{
+    public int id;
+    public bool own;
+}
