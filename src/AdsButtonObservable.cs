@@ -47,13 +47,6 @@ public class AdsButtonObservable : MonoBehaviour
     if (item1 == AdsState.Closed)
     {
       this.rewardSignal.OnNext(item2 == AdsResult.Rewarded);
-      if (item2 == AdsResult.Rewarded)
-      {
-        rewardSignal.OnNext(true);
-      }else if (item2 == AdsResult.Error || item2 == AdsResult.Skip)
-      {
-         rewardSignal.OnNext(false);
-      }
     }
   }
 

@@ -136,6 +136,7 @@ public class MainManager : MonoBehaviour
     }
     void UpdateScenePostload(string sceneName, Map nextMap)
     {
+        if (nextMap != null) Instantiate(nextMap);
         gameStatus.gameState.Value = GameState.PostLoading;
 
         UpdateSceneReady(sceneName);

@@ -1,0 +1,7 @@
+public enum AdsResult
+{
+    Rewarded,
+    Error,
+    Skip,
+    newRound
+}

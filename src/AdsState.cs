@@ -1,0 +1,6 @@
+public enum AdsState
+{
+    Opened,
+    Started,
+    Closed
+}

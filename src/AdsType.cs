@@ -1,0 +1,7 @@
+public enum AdsType
+{
+    None,
+    earnDiamond,
+    end,
+    relive
+}

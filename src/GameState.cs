@@ -1,0 +1,10 @@
+public enum GameState
+{
+    BeforeGame,
+    InLevel,
+    Restart,
+    PreLoading,
+    Loading,
+    PostLoading,
+    Tutorial
+}
