@@ -48,7 +48,8 @@ public class AdsButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the Closed state reports an outcome. Every non-rewarded result counts as no reward.
+    /// Only the Closed state reports an outcome. newRound means the result is still to come, so it
+    /// waits for it; every other non-rewarded result counts as no reward.
     /// </summary>
     void OnAdsStateChange(AdsState item1, AdsResult item2)
     {
@@ -58,6 +59,9 @@ public class AdsButton : MonoBehaviour
             {
                 case AdsResult.Rewarded:
                     OnAdsRewarded();
+                    break;
+
+                case AdsResult.newRound:
                     break;
 
                 default:

@@ -40,11 +40,11 @@ public class AdsButtonObservable : MonoBehaviour
   }
 
   /// <summary>
-  /// Reacts only to Closed; the ad result decides the signalled value.
+  /// Reacts only to Closed with this round's result (not newRound); the result decides the signalled value.
   /// </summary>
   void OnAdsStateChange(AdsState item1, AdsResult item2)
   {
-    if (item1 == AdsState.Closed)
+    if (item1 == AdsState.Closed && item2 != AdsResult.newRound)
     {
       this.rewardSignal.OnNext(item2 == AdsResult.Rewarded);
     }

@@ -65,8 +65,7 @@ public class AdsYomob : MonoBehaviour
                     });
             }
         ;
-        // Only the Android app id is passed, whatever the platform.
-        TGSDK.Initialize(AndroidAppId);
+        TGSDK.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? IosAppId : AndroidAppId);
     }
 
     public bool IsReady(AdsType adsType)
@@ -84,19 +83,20 @@ public class AdsYomob : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps an ad type to an Android scene id; any other type, including None, gives an empty
+    /// Maps an ad type to the platform's scene id; any other type, including None, gives an empty
     /// string.
     /// </summary>
     private string GetSceneId(AdsType adsType)
     {
+        bool ios = Application.platform == RuntimePlatform.IPhonePlayer;
         switch (adsType)
         {
             case AdsType.earnDiamond:
-                return earnDiamondId_android;
+                return ios ? earnDiamondId_ios : earnDiamondId_android;
             case AdsType.end:
-                return endAdId_android;
+                return ios ? endAdId_ios : endAdId_android;
             case AdsType.relive:
-                return reliveAdId_android;
+                return ios ? reliveAdId_ios : reliveAdId_android;
         }
 
         return string.Empty;

@@ -87,13 +87,13 @@ public class DataStore : ScriptableObject
 
     public float GetLvPercent()
     {
-        // Share of the current level done: level 2 needs 60, so 30 exp gives 0.5.
+        // Share of the current level done: level 2 needs 50 (from 40 to 90), so 25 exp gives 0.5.
         return exp.Value / lvExp(level.Value);
     }
     
     public float lvExp(int n) // level to exp
     {
-        return expLevelRatio * (n + 1  );
+        return expLevelRatio * (n + 0.5f);
     }
     
     public int lvMinExp(int n) // level min exp

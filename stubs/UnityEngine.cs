@@ -333,8 +333,13 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 
+    public enum RuntimePlatform { Android, IPhonePlayer }
+
     public static class Application
     {
+        /// <summary>The device the game runs on; the stand-in plays an Android one unless set.</summary>
+        public static RuntimePlatform platform { get; set; }
+
         /// <summary>Where saves and PlayerPrefs live; the host and the tests may point it elsewhere.</summary>
         public static string persistentDataPath { get; set; } =
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), AppDomain.CurrentDomain.FriendlyName);

@@ -41,6 +41,13 @@ public class AdsTests : World
         TGSDK.AdCloseCallback("scene");
     }
 
+    static void RewardAfterClose()
+    {
+        TGSDK.AdShowSuccessCallback("scene");
+        TGSDK.AdCloseCallback("scene");
+        TGSDK.AdRewardSuccessCallback("scene");
+    }
+
     [Fact]
     public void A_click_on_a_ready_ad_ends_in_diamonds()
     {
@@ -84,6 +91,8 @@ public class AdsTests : World
         yomob.currentAdsType = AdsType.earnDiamond;
         SkippedAd();
         Assert.Equal(new[] { "none" }, reward.calls);
+        RewardAfterClose();
+        Assert.Equal(new[] { "none", "reward" }, reward.calls);
     }
 
     [Fact]
@@ -100,7 +109,22 @@ public class AdsTests : World
 
         button.adsBtn.onClick.Invoke();
         SkippedAd();
-        Assert.Equal(new[] { true, false }, signals);
+        RewardAfterClose();
+        Assert.Equal(new[] { true, false, true }, signals);
+    }
+
+    [Fact]
+    public void On_iOS_the_iOS_app_and_scene_ids_are_used()
+    {
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        var log = Log(() =>
+        {
+            Make<AdsYomob>();
+            Frames(10);
+            yomob.ShowTestView(AdsType.end);
+        });
+        Assert.Contains("TGSDK Initialize YOUR_IOS_APP_ID", log);
+        Assert.Contains("TGSDK ShowTestView YOUR_IOS_END_SCENE_ID", log);
     }
 
     [Fact]

@@ -92,7 +92,7 @@ public class BootTests : World
         store.SaveDiamond(30);
         store.SaveExp(45);
         Assert.Equal((2, 5), (store.level.Value, store.exp.Value));
-        Assert.Equal(5f / 60, store.GetLvPercent());
+        Assert.Equal(5f / 50, store.GetLvPercent());
         var file = File.ReadAllText(Utility.SavedDataPath("Tunnel_DataStore_0"));
         Assert.DoesNotContain("diamond", file);
         Assert.Contains("diamond", EncryptorDecryptor.EncryptDecrypt(file));

@@ -18,6 +18,7 @@ public abstract class World : IDisposable
     {
         PlayerLoop.Reset();
         Application.persistentDataPath = dataPath;
+        Application.platform = RuntimePlatform.Android;
     }
 
     public void Dispose()
