@@ -51,11 +51,11 @@ public class AdsButton : MonoBehaviour
     /// Only the Closed state reports an outcome. newRound means the result is still to come, so it
     /// waits for it; every other non-rewarded result counts as no reward.
     /// </summary>
-    void OnAdsStateChange(AdsState item1, AdsResult item2)
+    void OnAdsStateChange(AdsState state, AdsResult result)
     {
-        if (item1 == AdsState.Closed)
+        if (state == AdsState.Closed)
         {
-            switch (item2)
+            switch (result)
             {
                 case AdsResult.Rewarded:
                     OnAdsRewarded();

@@ -42,11 +42,11 @@ public class AdsButtonObservable : MonoBehaviour
   /// <summary>
   /// Reacts only to Closed with this round's result (not newRound); the result decides the signalled value.
   /// </summary>
-  void OnAdsStateChange(AdsState item1, AdsResult item2)
+  void OnAdsStateChange(AdsState state, AdsResult result)
   {
-    if (item1 == AdsState.Closed && item2 != AdsResult.newRound)
+    if (state == AdsState.Closed && result != AdsResult.newRound)
     {
-      this.rewardSignal.OnNext(item2 == AdsResult.Rewarded);
+      this.rewardSignal.OnNext(result == AdsResult.Rewarded);
     }
   }
 

@@ -130,7 +130,7 @@ public class DataStore : ScriptableObject
         }
     }
 
-    public static void LoadFromJSONorDefault(DataStore temple)
+    public static void LoadFromJSONorDefault(DataStore template)
     {
         // The version suffix is part of the file name, so changing it starts from a fresh default
         // save.
@@ -142,7 +142,7 @@ public class DataStore : ScriptableObject
         else
         {
             Debug.Log("LoadDefault , file not exist" + path);
-            InitializeFromDefault(temple);
+            InitializeFromDefault(template);
         }
     }
 

@@ -57,7 +57,7 @@ public class LevelModel : ScriptableObject
     {
         int i = levelNum.Value;
 
-        Map map = chapterStream.Value.GetMapDoorCfg(i);
+        Map map = chapterStream.Value.GetMap(i);
         
         return map;
     }

@@ -14,10 +14,10 @@ public class OneChapter
   /// travelTime is clamped, so values past the end reuse the last map and negative values use the
   /// first. An empty Maps array throws.
   /// </summary>
-  public Map GetMapDoorCfg(int travelTime)
+  public Map GetMap(int travelTime)
   {
-    var values = Mathf.Clamp(travelTime, 0, Maps.Length - 1);
-    return Maps[values]; ;
+    var index = Mathf.Clamp(travelTime, 0, Maps.Length - 1);
+    return Maps[index];
   }
   /// <summary>
   /// True once travelTime has passed every map, for example 3 when there are 3 maps.

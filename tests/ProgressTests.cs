@@ -89,7 +89,7 @@ public class ProgressTests : World
     public void The_map_of_a_level_is_clamped_both_ways()
     {
         var chapter = Levels(3).chapters[0];
-        Assert.Same(chapter.Maps[0], chapter.GetMapDoorCfg(-1));
-        Assert.Same(chapter.Maps[2], chapter.GetMapDoorCfg(7));
+        Assert.Same(chapter.Maps[0], chapter.GetMap(-1));
+        Assert.Same(chapter.Maps[2], chapter.GetMap(7));
     }
 }
