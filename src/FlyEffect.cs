@@ -21,7 +21,7 @@ public class FlyEffect : MonoBehaviour
         // same range.
         if (rotation == Quaternion.identity)
         {
-            jumpTarget.x = position.x + Random.Range(-15f, -5f);;
+            jumpTarget.x = position.x + Random.Range(-15f, -5f);
         }
         else
         {

@@ -44,9 +44,9 @@ public class LevelModel : ScriptableObject
 
     public void ChangeTravelTime()
     {
-            // Advances the level first; when this passes the chapter, the chapter move resets it
-            // to 0.
-            levelNum.Value++;
+        // Advances the level first; when this passes the chapter, the chapter move resets it
+        // to 0.
+        levelNum.Value++;
         if (chapterStream.Value.IsNextChapter(levelNum.Value))
         {
             chapterNum.Value++;
@@ -55,10 +55,6 @@ public class LevelModel : ScriptableObject
 
     public Map GetGameMap()
     {
-        int i = levelNum.Value;
-
-        Map map = chapterStream.Value.GetMap(i);
-        
-        return map;
+        return chapterStream.Value.GetMap(levelNum.Value);
     }
 }

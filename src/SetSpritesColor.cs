@@ -30,8 +30,7 @@ public class SetSpritesColor : MonoBehaviour
 
     private void OnColorChange(Color c)
     {
-        var n = sps.Length;
-        for (int i = 0; i < n; i++)
+        for (int i = 0; i < sps.Length; i++)
         {
             sps[i].DOColor(c, 1f);
         }

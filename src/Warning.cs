@@ -37,7 +37,7 @@ public class Warning : MonoBehaviour
     public void HitFlash()
     {
         material.SetFloat(flashAmountId, hitflashAmout);
-        Observable.TimerFrame(hitflashFrame).Subscribe(_ => { material.SetFloat("_FlashAmount", 0); });
+        Observable.TimerFrame(hitflashFrame).Subscribe(_ => { material.SetFloat(flashAmountId, 0); });
     }
 
     public void FlashAndFade(float time)
