@@ -56,16 +56,14 @@ public class DataStore : ScriptableObject
     public void BuyCar(CarCfg carCfg)
     {
         CarData carData = GetCarData(carCfg.id);
+        // IsMoneyEnoughBuyCar also rejects unknown and owned skins, so carData is non-null when
+        // used below.
+        if (IsMoneyEnoughBuyCar(carCfg))
         {
-            // IsMoneyEnoughBuyCar also rejects unknown and owned skins, so carData is non-null
-            // when used below.
-            if (IsMoneyEnoughBuyCar(carCfg))
-            {
-                carData.own = true;
-                currentCarId.Value = carCfg.id;
-                diamond.Value -= carCfg.price;
-                SaveToJSON();
-            }
+            carData.own = true;
+            currentCarId.Value = carCfg.id;
+            diamond.Value -= carCfg.price;
+            SaveToJSON();
         }
     }
     
